@@ -60,14 +60,14 @@ public class soundmenger : MonoBehaviour
 		{
 			PlayerPrefs.SetInt ("soundState", 0);
 			soundstate = 0;
-			instance.ResumeSounds ();
+			SoundBtnOn ();
 			soundoffbutton.SetActive(false);
 		}
 		else 
 		{
 			PlayerPrefs.SetInt ("soundState", 1);
 			soundstate = 1;
-            instance.pauseSounds();
+            StopAllSounds();
 			soundoffbutton.SetActive(true);
 		}
 	}

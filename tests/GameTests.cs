@@ -226,6 +226,19 @@ public class GameTests : IDisposable
     }
 
     [Fact]
+    public void SoundButtonMutesThenUnmutesEverySource()
+    {
+        Do("tap SoundBtnTap");
+        Assert.All(Sounds, s => Assert.True(s.mute));
+        Assert.True(Gui.soundoffbutton.activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("soundState"));
+        Do("tap SoundBtnTap");
+        Assert.All(Sounds, s => Assert.False(s.mute));
+        Assert.False(Gui.soundoffbutton.activeSelf);
+        Assert.Equal(0, PlayerPrefs.GetInt("soundState"));
+    }
+
+    [Fact]
     public void CameraViewsCycleAndTheCameraMovesForwardOnlyWhilePlaying()
     {
         var cam = First("MainCamera").transform;
