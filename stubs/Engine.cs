@@ -251,7 +251,8 @@ namespace UnityEngine
             Input.now = new FrameInput();
         }
 
-        static bool Live(MonoBehaviour script) => script && script.enabled && script.gameObject.activeInHierarchy && InScene(script.gameObject);
+        // The frame's scripts are taken from the scene, and nothing leaves it before the frame ends.
+        static bool Live(MonoBehaviour script) => script && script.enabled && script.gameObject.activeInHierarchy;
 
         static bool InScene(GameObject go)
         {
