@@ -2,9 +2,9 @@ using UnityEngine;
 
 public class Force : MonoBehaviour {
 
-	// Update is called once per frame
-	void Update () {
-        // Pushes along world +Z every rendered frame, using the default ForceMode.Force.
+	// FixedUpdate is called once per physics step
+	void FixedUpdate () {
+        // Pushes along world +Z every physics step, using the default ForceMode.Force.
         gameObject.GetComponent<Rigidbody>().AddForce(0, 0, 40);
 	}
 }

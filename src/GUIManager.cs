@@ -65,8 +65,8 @@ public class GUIManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// This counts from scene load and is never reset here. Once it passes 3 seconds, the
-	/// how-to-play bar is hidden on every frame.
+	/// This counts from scene load and restarts when playGame shows the how-to-play bar. Once it
+	/// passes 3 seconds, the bar is hidden on every frame.
 	/// </summary>
 	float htpTimer;   /// how to play bar hiding time
 
@@ -264,6 +264,7 @@ public class GUIManager : MonoBehaviour
 
 
 			howtoPlay.SetActive (true);
+			htpTimer = 0;
 
 		ChangeRandomCam (0);
 		mainMenu1 = false;

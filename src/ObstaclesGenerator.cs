@@ -56,7 +56,7 @@ public class ObstaclesGenerator : MonoBehaviour
         	// count starts at zero and only grows, so this first branch always runs.
         	if (count >= 0)
         	{
-        		tempSpawnArea = Random.Range(0, 5);
+        		tempSpawnArea = Random.Range(0, 6);
         	}
         	else if (count >= 20)
         	{
@@ -74,17 +74,17 @@ public class ObstaclesGenerator : MonoBehaviour
 
 
 
-        	// tempSpawnArea lies in 0..4: values 0-1 give single lanes, 2-3 double, 4 triple; the
-        	// full-path branch cannot be reached.
+        	// tempSpawnArea lies in 0..5: values 0-1 give single lanes, 2-3 double, 4 triple, 5 full
+        	// path.
         	if (tempSpawnArea <= 1)
         	{
         		int typeNum = Random.Range (0, 2);
 
         		if (typeNum == 0)
         		{
-        			// Int ranges exclude the top, so single-lane picks use indices 0-9, double
-        			// 11-12, triple 14 only, full path 16-17.
-        			GameObject currentEnemy = randomallobstacles[Random.Range (0, 10)];
+        			// Int ranges exclude the top, so single-lane picks use indices 0-10, double
+        			// 11-13, triple 14-15, full path 16-17.
+        			GameObject currentEnemy = randomallobstacles[Random.Range (0, 11)];
         			int randomPos = Random.Range(0, singleLaneObstaclePos.Length);
 
 
@@ -92,8 +92,8 @@ public class ObstaclesGenerator : MonoBehaviour
         		}
         		else 
         		{
-        			GameObject currentEnemyOne = randomallobstacles[Random.Range (0, 10)];
-        			GameObject currentEnemyTwo = randomallobstacles[Random.Range (0, 10)];
+        			GameObject currentEnemyOne = randomallobstacles[Random.Range (0, 11)];
+        			GameObject currentEnemyTwo = randomallobstacles[Random.Range (0, 11)];
         			int tempPos = Random.Range (0, singleLaneObstaclePos.Length);
         			int tempPosTwo;
 
@@ -105,21 +105,20 @@ public class ObstaclesGenerator : MonoBehaviour
 
         			
         			Instantiate (currentEnemyOne, new Vector3(singleLaneObstaclePos[tempPos].position.x, 0, singleLaneObstaclePos[tempPos].position.z + 300), currentEnemyOne.transform.rotation);
-        			// The second obstacle uses the first prefab's rotation.
-        			Instantiate (currentEnemyTwo, new Vector3(singleLaneObstaclePos[tempPosTwo].position.x, 0, singleLaneObstaclePos[tempPosTwo].position.z + 300), currentEnemyOne.transform.rotation);
+        			Instantiate (currentEnemyTwo, new Vector3(singleLaneObstaclePos[tempPosTwo].position.x, 0, singleLaneObstaclePos[tempPosTwo].position.z + 300), currentEnemyTwo.transform.rotation);
 
         		}
         	}
         	else if (tempSpawnArea <= 3)
         	{
-        		GameObject currentEnemy = randomallobstacles[Random.Range (11, 13)];
+        		GameObject currentEnemy = randomallobstacles[Random.Range (11, 14)];
 
         		int tempSpawn = Random.Range(0, doubleLaneObstaclePos.Length);
         		Instantiate(currentEnemy, new Vector3(doubleLaneObstaclePos[tempSpawn].position.x, 0, doubleLaneObstaclePos[tempSpawn].position.z + 300), currentEnemy.transform.rotation);
         	}
         	else if (tempSpawnArea <= 4)
         	{
-        		GameObject currentEnemy = randomallobstacles[Random.Range (14, 15)];
+        		GameObject currentEnemy = randomallobstacles[Random.Range (14, 16)];
 
         		int tempSpawn = Random.Range(0, triLaneObstaclePos.Length);
         		Instantiate(currentEnemy, new Vector3(triLaneObstaclePos[tempSpawn].position.x, 0, triLaneObstaclePos[tempSpawn].position.z + 300), currentEnemy.transform.rotation);

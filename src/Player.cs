@@ -258,7 +258,7 @@ public class Player : MonoBehaviour {
 	}
 
 	void JumpTime1(){
-		controller.radius *= 1f;
+		controller.radius *= 2f;
 	}
 
 	public void JumpButton()
@@ -315,7 +315,7 @@ public class Player : MonoBehaviour {
 
 	void OnTriggerEnter(Collider coll)
 	{
-		if (coll.gameObject.tag == "ZombieDeathColliders" || coll.gameObject.tag == "hurdle" || coll.gameObject.tag == "terrainCollider" || coll.gameObject.tag == "bridgehurdles" && !gameOverfalse) {
+		if ((coll.gameObject.tag == "ZombieDeathColliders" || coll.gameObject.tag == "hurdle" || coll.gameObject.tag == "terrainCollider" || coll.gameObject.tag == "bridgehurdles") && !gameOverfalse) {
 			Debug.Log("death"+ coll.gameObject.tag);
 			Time.timeScale = 0f;
 			gameOverfalse = true;

@@ -170,6 +170,7 @@ namespace UnityEngine
         internal static readonly List<(float at, Object obj)> destroys = new List<(float, Object)>();
         internal static bool reload;
         static bool loading;
+        static float physicsTime;
         static Action builder;
 
         /// <summary>Set by Application.Quit: the run is over.</summary>
@@ -221,10 +222,24 @@ namespace UnityEngine
             Time.deltaTime = seconds * Time.timeScale;
             Time.time += Time.deltaTime;
             var components = Objects.SelectMany(g => g.components).ToArray();
+            var scripts = components.OfType<MonoBehaviour>().ToArray();
+            float frameTime = Time.deltaTime;
+            for (physicsTime += frameTime; physicsTime >= Time.fixedDeltaTime; physicsTime -= Time.fixedDeltaTime)
+            {
+                Time.deltaTime = Time.fixedDeltaTime;
+                foreach (var script in scripts)
+                    if (Live(script) && script.started)
+                        Call(script, "FixedUpdate");
+                foreach (var body in components.OfType<Rigidbody>())
+                {
+                    body.velocity += body.force * Time.fixedDeltaTime;
+                    body.force = Vector3.zero;
+                }
+            }
+            Time.deltaTime = frameTime;
             foreach (var body in components.OfType<Rigidbody>())
                 if (!body.isKinematic)
                     body.transform.position += body.velocity * Time.deltaTime;
-            var scripts = components.OfType<MonoBehaviour>().ToArray();
             foreach (var script in scripts)
                 if (Live(script) && !script.started)
                 {

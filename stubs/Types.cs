@@ -83,6 +83,7 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float time { get; internal set; }
         public static float timeScale = 1f;
+        public static float fixedDeltaTime = 0.02f;
         internal static float unscaledTime;
     }
 
@@ -122,13 +123,21 @@ namespace UnityEngine
 
     public enum ForceMode { Force, Impulse }
 
-    /// <summary>A body of mass 1 with no gravity: it moves by its velocity each frame unless kinematic.</summary>
+    /// <summary>A body of mass 1 with no gravity: it moves by its velocity each frame unless kinematic.
+    /// A force is summed until the next physics step, which adds it for Time.fixedDeltaTime.</summary>
     public class Rigidbody : Component
     {
         public bool isKinematic;
         public Vector3 velocity;
+        internal Vector3 force;
 
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) => velocity += mode == ForceMode.Impulse ? force : force * Time.deltaTime;
+        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
+        {
+            if (mode == ForceMode.Impulse)
+                velocity += force;
+            else
+                this.force += force;
+        }
 
         public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) => AddForce(new Vector3(x, y, z), mode);
     }
@@ -208,6 +217,9 @@ namespace UnityEngine
     {
         /// <summary>The camera rendering now: null outside rendering, unless the host sets it.</summary>
         public static Camera current { get; set; }
+
+        /// <summary>The camera of the first active object tagged MainCamera.</summary>
+        public static Camera main => GameObject.FindGameObjectWithTag("MainCamera")?.GetComponent<Camera>();
     }
 
     public class Renderer : Component

@@ -46,13 +46,17 @@ public class GameTests : IDisposable
         Assert.True(Gui.mainMenu.activeSelf);
         PlayerPrefs.SetInt("musicstate", 1);
         PlayerPrefs.SetInt("soundState", 1);
-        Do("tap playGame");
+        Do("wait 4", "tap playGame");
         Assert.False(Gui.mainMenu.activeSelf || Gui.mainMenuZombies.activeSelf);
         Assert.True(Gui.gamePanel.activeSelf && Gui.horseObjects.activeSelf && Gui.obstaclesGeneration.activeSelf && Gui.coinGenerator.activeSelf);
         Assert.Equal(2.5, Gui.obstaclesGeneration.GetComponent<ObstaclesGenerator>().timeStep, 3);
         Assert.True(First("MainCamera").GetComponent<SmoothFollow>().enabled);
         Assert.True(Music.mute);
         Assert.All(Sounds, s => Assert.True(s.mute));
+        Do("wait 2.9");
+        Assert.True(Gui.howtoPlay.activeSelf);
+        Do("wait 0.2");
+        Assert.False(Gui.howtoPlay.activeSelf);
         PlayerPrefs.SetInt("musicstate", 0);
         PlayerPrefs.SetInt("soundState", 0);
         Do("tap playGame");
@@ -80,14 +84,19 @@ public class GameTests : IDisposable
         Assert.Equal(8, Hero.transform.position.x);
         Do("wait 0.5");
         Assert.Equal(0, Hero.transform.position.y);
+        float radius = Hero.GetComponent<CharacterController>().radius;
         Do("hit deathjump", "wait 0.3");
         Assert.True(Hero.transform.position.y > 1);
+        Do("wait 0.2");
+        Assert.Equal(radius, Hero.GetComponent<CharacterController>().radius);
     }
 
     [Fact]
     public void ScoreTriggersAddTheirPointsTimesTheMultiplierAndTheTextsFollow()
     {
-        Do("tap playGame", "wait 15");
+        Do("tap playGame");
+        Gui.obstaclesGeneration.GetComponent<ObstaclesGenerator>().timeStep = 0;
+        Do("wait 3");
         Gui.coin = 2;
         foreach (var (tag, points) in new[] { ("Single", 30), ("Double", 50), ("Tripple", 80), ("Forth", 100) })
         {
@@ -354,5 +363,9 @@ public class GameTests : IDisposable
         Assert.True(coin);
         Do("hit Coins Cleaner");
         Assert.False(coin);
+
+        obstacles.timeStep = 0;
+        Do("wait 8");
+        Assert.All(obstacles.randomallobstacles, prefab => Assert.Contains(Host.Objects, g => g.name == prefab.name + "(Clone)"));
     }
 }

@@ -74,26 +74,29 @@ public class ScriptTests
     }
 
     [Fact]
-    public void LookAtCameraBehaviourTurnsOnlyAboutYTowardTheCurrentCamera()
+    public void LookAtCameraBehaviourTurnsOnlyAboutYTowardTheMainCamera()
     {
         var look = Build<LookAtCameraBehaviour>();
         Frames(1);
         Assert.Equal(Vector3.zero, look.transform.localEulerAngles);
-        Camera.current = new GameObject("Camera").AddComponent<Camera>();
-        Camera.current.transform.position = new Vector3(-10, 50, 0);
+        var camera = new GameObject("Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+        camera.transform.position = new Vector3(-10, 50, 0);
         Frames(1);
         Assert.Equal(-90, look.transform.localEulerAngles.y, 3);
         Assert.Equal(0, look.transform.localEulerAngles.x, 3);
     }
 
     [Fact]
-    public void ForcePushesAlongZEveryFrame()
+    public void ForcePushesAlongZEveryPhysicsStepAtAnyFrameRate()
     {
-        var force = Build<Force>();
-        var body = force.gameObject.AddComponent<Rigidbody>();
-        Frames(60);
-        Assert.Equal(40, body.velocity.z, 2);
-        Assert.InRange(force.transform.position.z, 19, 21);
+        foreach (int rate in new[] { 30, 120 })
+        {
+            var force = Build<Force>();
+            var body = force.gameObject.AddComponent<Rigidbody>();
+            Frames(rate, seconds: 1f / rate);
+            Assert.InRange(body.velocity.z, 38, 41);
+            Assert.InRange(force.transform.position.z, 18, 21);
+        }
     }
 
     [Fact]
