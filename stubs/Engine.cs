@@ -223,6 +223,7 @@ namespace UnityEngine
             Time.time += Time.deltaTime;
             var components = Objects.SelectMany(g => g.components).ToArray();
             var scripts = components.OfType<MonoBehaviour>().ToArray();
+            var bodies = components.OfType<Rigidbody>().ToArray();
             float frameTime = Time.deltaTime;
             for (physicsTime += frameTime; physicsTime >= Time.fixedDeltaTime; physicsTime -= Time.fixedDeltaTime)
             {
@@ -230,14 +231,14 @@ namespace UnityEngine
                 foreach (var script in scripts)
                     if (Live(script) && script.started)
                         Call(script, "FixedUpdate");
-                foreach (var body in components.OfType<Rigidbody>())
+                foreach (var body in bodies)
                 {
                     body.velocity += body.force * Time.fixedDeltaTime;
                     body.force = Vector3.zero;
                 }
             }
             Time.deltaTime = frameTime;
-            foreach (var body in components.OfType<Rigidbody>())
+            foreach (var body in bodies)
                 if (!body.isKinematic)
                     body.transform.position += body.velocity * Time.deltaTime;
             foreach (var script in scripts)
