@@ -48,7 +48,7 @@ public class GUIManager : MonoBehaviour
 	void Start ()
 	{
 		//Screen is On Mode
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
 		mainMenu1 = true;
 		// The restart flag is stored in PlayerPrefs so it lasts across the scene reload in
@@ -110,7 +110,6 @@ public class GUIManager : MonoBehaviour
 		
 		coinText.text = coin + " x";
 		
-		score = score;
 		scoreText.text = score.ToString ("F0");
 		
 		// This keeps as many leading characters as the score has whole digits, up to six: 4521.3

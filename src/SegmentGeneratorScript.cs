@@ -29,7 +29,7 @@ public class SegmentGeneratorScript : MonoBehaviour
 	{
 		// The new piece is placed at the current leaf's end and then becomes the leaf, so the
 		// track grows forward. Every prefab needs a Segment with end set.
-		leafGameObject = Instantiate(segmentArray[Random.Range(0,segmentArray.Length)], leafGameObject.gameObject.GetComponent<Segment>().end.transform.position, Quaternion.identity);
+		leafGameObject = Instantiate(segmentArray[Random.Range(0,segmentArray.Length)], leafGameObject.GetComponent<Segment>().end.transform.position, Quaternion.identity);
 		// The two picks are independent and may hit the same index, in which case that piece ends
 		// up inactive.
 		enviornment[(Random.Range(0,enviornment.Length))].SetActive(true);

@@ -36,17 +36,14 @@ public class ShootBullet : MonoBehaviour
     {
         Player.PlayerInstance.anim.SetInteger("ArcherAnim", 3);
         soundmenger.instance.Shotgun();
-        gameObject.transform.position += new Vector3(0, 0, 0f);
-        bulletshoot = (GameObject)Instantiate(shootBullet, max.transform.position, transform.rotation);
+        bulletshoot = Instantiate(shootBullet, max.transform.position, transform.rotation);
         bulletshoot.GetComponent<Rigidbody>().isKinematic = false;
-        Vector3 forward = Vector3.forward;
-
         bulletshoot.transform.parent = shootingRot.transform;
 
         bulletshoot.transform.localEulerAngles = new Vector3(-90, 0f, 0f);
         // AddForce works in world space, so the impulse always points along world +Z, whatever the
         // local tilt.
-        bulletshoot.GetComponent<Rigidbody>().AddForce(forward * 250, ForceMode.Impulse);
+        bulletshoot.GetComponent<Rigidbody>().AddForce(Vector3.forward * 250, ForceMode.Impulse);
      
 
 
