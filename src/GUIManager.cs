@@ -39,7 +39,7 @@ public class GUIManager : MonoBehaviour
 	public Text scoreText;
 	public Text BestScoreText;
 	float timeCount=0f;
-	float timer1 = 0f;
+	float audioTimer = 0f;
 	public Text coinText;
 	void Awake ()
 	{
@@ -52,11 +52,11 @@ public class GUIManager : MonoBehaviour
 
 		mainMenu1 = true;
 		// The restart flag is stored in PlayerPrefs so it lasts across the scene reload in
-		// restart(). It is cleared here so a later load shows the main menu again. Setting timer1
+		// restart(). It is cleared here so a later load shows the main menu again. Setting audioTimer
 		// to 2 makes Update switch audioManager on in the first frame.
 		if (PlayerPrefs.GetInt ("restart", 0) == 1) {
 			PlayerPrefs.SetInt ("restart", 0);
-			timer1 = 2.0f;
+			audioTimer = 2.0f;
 			this.playGame ();
 			howtoPlay.SetActive (false);
 			audioManager.SetActive (true);
@@ -79,8 +79,8 @@ public class GUIManager : MonoBehaviour
 		}
 		
 		
-		timer1 += Time.deltaTime;
-		if (timer1 > 1.0f) {
+		audioTimer += Time.deltaTime;
+		if (audioTimer > 1.0f) {
 			audioManager.SetActive (true);
 		}
 		
@@ -282,15 +282,15 @@ public class GUIManager : MonoBehaviour
 
 	public void PauseInPlayingMode ()
 	{
-		GameObject[] p = GameObject.FindGameObjectsWithTag ("Player");
-		for (int i=0; i<p.Length; i++) {
-			p [i].GetComponent<Player> ().enabled = false;			
+		GameObject[] players = GameObject.FindGameObjectsWithTag ("Player");
+		for (int i=0; i<players.Length; i++) {
+			players [i].GetComponent<Player> ().enabled = false;			
 		}
 		
-		GameObject[] a = GameObject.FindGameObjectsWithTag ("animator");
+		GameObject[] animators = GameObject.FindGameObjectsWithTag ("animator");
 		
-		for (int i=0; i<a.Length; i++) {
-			a [i].GetComponent<Animator> ().enabled = false;			
+		for (int i=0; i<animators.Length; i++) {
+			animators [i].GetComponent<Animator> ().enabled = false;			
 		}
 		
 		howtoPlay.SetActive (false);
@@ -307,14 +307,14 @@ public class GUIManager : MonoBehaviour
 	
 	public void ResumeInPauseMode ()
 	{
-		GameObject[] pLayer = GameObject.FindGameObjectsWithTag ("Player");
-		for (int i=0; i<pLayer.Length; i++) {
-			pLayer [i].GetComponent<Player> ().enabled = true;			
+		GameObject[] players = GameObject.FindGameObjectsWithTag ("Player");
+		for (int i=0; i<players.Length; i++) {
+			players [i].GetComponent<Player> ().enabled = true;			
 		}
 		
-		GameObject[] anim = GameObject.FindGameObjectsWithTag ("animator");
-		for (int i=0; i<anim.Length; i++) {
-			anim [i].GetComponent<Animator> ().enabled = true;			
+		GameObject[] animators = GameObject.FindGameObjectsWithTag ("animator");
+		for (int i=0; i<animators.Length; i++) {
+			animators [i].GetComponent<Animator> ().enabled = true;			
 		}
 	
 		mainMenu1 = false;

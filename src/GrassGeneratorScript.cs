@@ -26,9 +26,9 @@ public class GrassGeneratorScript : MonoBehaviour
         	timer = timeStep;
         	// Random.Range with ints excludes the upper bound, so only coin[0] and coin[1] are
         	// ever picked; coin needs at least two entries.
-        	GameObject currentEnemy = coin[Random.Range (0, 2)];
+        	GameObject currentCoin = coin[Random.Range (0, 2)];
         	int tempSpawn = Random.Range(0, coinPosition.Length);
-        	Instantiate(currentEnemy, new Vector3(coinPosition[tempSpawn].position.x, 8f, player.transform.position.z + 500), transform.rotation);
+        	Instantiate(currentCoin, new Vector3(coinPosition[tempSpawn].position.x, 8f, player.transform.position.z + 500), transform.rotation);
         } 
         else {
         	timer -= Time.deltaTime;

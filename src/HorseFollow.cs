@@ -9,8 +9,8 @@ public class HorseFollow : MonoBehaviour
     public Animator anim;
     public int animSpeed = 8;
     GameObject horse;
-    float Dist;
-    float T;
+    float distance;
+    float timeInRange;
     public float numTemp;
 
     // Start is called before the first frame update
@@ -28,11 +28,11 @@ public class HorseFollow : MonoBehaviour
 
                // Bands, checked in order: below numTemp state 2, up to 140 state 1 and chase, up
                // to 150 state 4 and drift back, beyond that state 0.
-               Dist = Vector3.Distance(this.gameObject.transform.position, Player.PlayerInstance.transform.position);
-                if (Dist < numTemp)
+               distance = Vector3.Distance(this.gameObject.transform.position, Player.PlayerInstance.transform.position);
+                if (distance < numTemp)
                 {
-                  // T accumulates while in range but is never read here.
-                  T += Time.deltaTime;
+                  // timeInRange accumulates while in range but is never read here.
+                  timeInRange += Time.deltaTime;
                     // Turning and setting state 2 happen once on entry, so the animal keeps its
                     // facing while the state stays 2.
                     if (anim.GetInteger("AnimalState") != 2)
@@ -45,7 +45,7 @@ public class HorseFollow : MonoBehaviour
                     // The step is multiplied by zero, so the animal stays put while in state 2.
                     this.gameObject.transform.position = Vector3.MoveTowards(transform.position, Player.PlayerInstance.transform.position, Time.deltaTime * animSpeed * 0);
                 }
-                else if (Dist <= 140)
+                else if (distance <= 140)
                 {
                     this.gameObject.transform.LookAt(Player.PlayerInstance.transform);
                     anim.SetInteger("AnimalState", 1);
@@ -53,7 +53,7 @@ public class HorseFollow : MonoBehaviour
                     // per frame.
                     this.gameObject.transform.position = Vector3.MoveTowards(transform.position, Player.PlayerInstance.transform.position, Time.deltaTime * animSpeed);
                 }
-                else if (Dist <= 150)
+                else if (distance <= 150)
                 {
                     anim.SetInteger("AnimalState", 4);
                     

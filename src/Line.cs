@@ -6,19 +6,19 @@ using UnityEngine;
 public class Line : MonoBehaviour
 {
     public GameObject pre;
-    private float T;
+    private float timer;
 
 
     // Update is called once per frame
     void Update()
     {
-        T += Time.deltaTime;
-        if (T >= 0.8)
+        timer += Time.deltaTime;
+        if (timer >= 0.8)
         {
             Instantiate(pre, transform.position, transform.rotation);
             // Resetting to zero drops any overshoot, so the real interval runs slightly over 0.8
             // seconds.
-            T = 0;
+            timer = 0;
         }
     }
 }

@@ -286,7 +286,7 @@ public class Player : MonoBehaviour {
 	}
 	private bool gameOver;
 
-	private bool gameOverfalse;
+	private bool dying;
 
 	/// <summary>
 	/// The gameOver flag makes sure the panel, the cleanup and the score check run only once.
@@ -305,20 +305,20 @@ public class Player : MonoBehaviour {
 	
 	void DisableScript()
 	{
-		GameObject[] gm = GameObject.FindGameObjectsWithTag("Player");
+		GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
 		
-		foreach (GameObject gb in gm) 
+		foreach (GameObject player in players) 
 		{
-			gb.GetComponent<Player>().enabled = false;
+			player.GetComponent<Player>().enabled = false;
 		}
 	}
 
 	void OnTriggerEnter(Collider coll)
 	{
-		if ((coll.gameObject.tag == "ZombieDeathColliders" || coll.gameObject.tag == "hurdle" || coll.gameObject.tag == "terrainCollider" || coll.gameObject.tag == "bridgehurdles") && !gameOverfalse) {
+		if ((coll.gameObject.tag == "ZombieDeathColliders" || coll.gameObject.tag == "hurdle" || coll.gameObject.tag == "terrainCollider" || coll.gameObject.tag == "bridgehurdles") && !dying) {
 			Debug.Log("death"+ coll.gameObject.tag);
 			Time.timeScale = 0f;
-			gameOverfalse = true;
+			dying = true;
 			GetComponent<BoxCollider>().enabled = false;
 			anim.SetInteger("ArcherAnim",2);
 			gameObject.GetComponent<CharacterController>().radius = 0;

@@ -6,7 +6,7 @@ public class Segment : MonoBehaviour
 	/// Marks where the next segment is placed.
 	/// </summary>
 	public GameObject end;
-	bool onTrgr;
+	bool triggered;
 	// Use this for initialization
 	void Start()
 	{
@@ -15,10 +15,10 @@ public class Segment : MonoBehaviour
 	void OnTriggerEnter(Collider coll)
 	{
 		Debug.Log(gameObject.name);
-		// onTrgr makes each segment spawn exactly one successor, even if the player enters its
+		// triggered makes each segment spawn exactly one successor, even if the player enters its
 		// trigger again.
-		if (coll.gameObject.tag == "Player"&&!onTrgr) {
-			onTrgr=true;
+		if (coll.gameObject.tag == "Player"&&!triggered) {
+			triggered=true;
 			SegmentGeneratorScript.Instance.DrawSegment ();
 		}
 	}

@@ -6,12 +6,12 @@ public class ZombieAttack : MonoBehaviour {
 
     public Animator anim;
 
-    GameObject max;
+    GameObject player;
 
     void Awake()
     {
         // Looked up once in Awake. Attacks react only to this exact object.
-        max = GameObject.FindGameObjectWithTag("Player");
+        player = GameObject.FindGameObjectWithTag("Player");
         anim = GetComponent<Animator>();
         anim.SetInteger("ZombieAnim", 0);
 
@@ -24,7 +24,7 @@ public class ZombieAttack : MonoBehaviour {
 
     public void OnTriggerEnter(Collider col)
     {
-        if (col.gameObject == max)
+        if (col.gameObject == player)
         {
            Debug.Log("Trigger Zombie tag");
           anim.SetInteger("ZombieAnim",1);
