@@ -164,11 +164,11 @@ public class GUIManager : MonoBehaviour
 		Debug.Log("Follow Camera");
 		// The index cycles through 1, 2, 0, so the first press leaves the straight view.
 		camIndex = camIndex%3;
-		ChangeRandomCam (camIndex);
+		ChangeCam (camIndex);
 		moveCam=true;
 	}
 
-	public void ChangeRandomCam(int num){
+	public void ChangeCam(int num){
 		if (num == 0) {
 			camFollow.transform.localEulerAngles = new Vector3 (0f, 0f, 0f);
 			targetPos = Vector3.zero;
@@ -265,7 +265,7 @@ public class GUIManager : MonoBehaviour
 			howtoPlay.SetActive (true);
 			htpTimer = 0;
 
-		ChangeRandomCam (0);
+		ChangeCam (0);
 		mainMenu1 = false;
 		a = 1;
 		gameOver.SetActive (false);

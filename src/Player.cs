@@ -238,11 +238,11 @@ public class Player : MonoBehaviour {
 		Invoke ("HorseRunState", 0.75f);
 	}
 	
-	public void HorseJumpState1(){
+	public void HorseDeathJumpState(){
 		Debug.Log("JUMP HORSE"+gameObject.name);
 		moveDirection.y = deathjumpspeed;
 		controller.radius *= 0.5f;
-		Invoke ("JumpTime1", 0.4f);
+		Invoke ("DeathJumpTime", 0.4f);
 		Invoke ("HorseRunState", 0.75f);
 	}
 
@@ -257,7 +257,7 @@ public class Player : MonoBehaviour {
 		controller.radius *= 2f;
 	}
 
-	void JumpTime1(){
+	void DeathJumpTime(){
 		controller.radius *= 2f;
 	}
 
@@ -274,14 +274,14 @@ public class Player : MonoBehaviour {
 		}
 	}
 
-	public void JumpButton1()
+	public void DeathJump()
 	{
 		Debug.Log("timer" + timerStep);
 		
 		if (timerStep <= 0f && controller.isGrounded) {
 			timerStep = 1.25f;
 			anim.SetInteger("ArcherAnim",1);
-			Invoke("HorseJumpState1", 0.00002f);
+			Invoke("HorseDeathJumpState", 0.00002f);
 		}
 	}
 	private bool gameOver;
@@ -383,7 +383,7 @@ public class Player : MonoBehaviour {
 
 		// Uses the same cooldown and ground check as a normal jump, but with deathjumpspeed.
 		if(coll.gameObject.tag == "deathjump"){
-			JumpButton1();
+			DeathJump();
 		}
 	}
 }

@@ -32,11 +32,11 @@ public class ZombieAttack : MonoBehaviour {
             // sound plays.
             if (gameObject.name == "FemaleZombiePrefab(Clone)" || gameObject.name == "Zombie 1(Clone)")
             {
-                soundmenger.instance.Zombieattachk();
+                soundmenger.instance.ZombieAttack();
             }
             else if (gameObject.tag == "Zombie")
             {
-                soundmenger.instance.Zombieiono();
+                soundmenger.instance.ZombieSound();
             }
         }
     }

@@ -96,7 +96,7 @@ public class soundmenger : MonoBehaviour
          }
     }
 	
-	public void Zombieattachk()
+	public void ZombieAttack()
 	{
 		if (player[2].isPlaying) 
 		{
@@ -107,7 +107,7 @@ public class soundmenger : MonoBehaviour
 		}
 	}
 
-	public void Zombieiono()
+	public void ZombieSound()
 	{
 		if (player[1].isPlaying) 
 		{
